@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RemoveBoxAndMakeCellEmptyOnClick : MonoBehaviour
+{
+    private void OnEnable()
+    {
+        GetComponent<Button>().onClick.AddListener(OnClick);
+    }
+
+    public void OnClick()
+    {
+        GetComponentInParent<Cell>().IsEmpty = true;
+        SingletonBehaviour<Clicker>.Instance.StartTimer();    
+        Destroy(this.gameObject);
+    }
+}
