@@ -56,15 +56,14 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 		}
 	}
 
-	public void SpawnMinionExecute(Cell crateCell, Transform cellTransform, int index, float delay, bool onStart=false)
+	public void SpawnMinionExecute(Cell crateCell, Transform cellTransform = null, int index = 0, float delay = 0f, bool onStart=false)
 	{
 		StartCoroutine(SpawnMinion(crateCell, cellTransform, index, delay, onStart));
 	}
 	
 	/// <summary>
-	/// The new minion starts with the prefab's Index, and coins/sec and progress are credited for
-	/// that index before the override below. A passed index therefore affects only the sprite and
-	/// the stored Index.
+	/// The new minion starts with the prefab's Index unless an index is passed; coins/sec and
+	/// progress are credited for the minion's own index.
 	/// </summary>
 	IEnumerator SpawnMinion(Cell crateCell, Transform cellTransform, int index, float delay, bool onStart=false)
 	{
@@ -73,6 +72,12 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 		GameObject minionGO = Instantiate(MinionPrefab);
 		Minion m = minionGO.GetComponent<Minion>();
 		Minions.Add(m);
+		
+		if (index>0)
+		{
+			m.Index = index;
+			m.GetComponent<Image>().sprite = Sprites[index];
+		}
 
 		//tutorial handling
 		if (TutorialManager.Instance.currentStep == TutorialStep.TapToOpenCrates)
@@ -88,15 +93,9 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 
 		if (!onStart)
 		{
-			// Minions restored from a save give no level progress.
+			// Minions restored from a save give no level progress, and the save holds coins/sec.
 			LevelSystem.Instance.AddProgressPoints(m.Index + 1);
-		}
-		GameManager.Instance.AddCoinsSec(CoinsProduce[m.Index]);
-		
-		if (index>0)
-		{
-			m.Index = index;
-			m.GetComponent<Image>().sprite = Sprites[index];
+			GameManager.Instance.AddCoinsSec(CoinsProduce[m.Index]);
 		}
 		
 		Cell cell = null;
@@ -240,7 +239,7 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 				TutorialManager.Instance.OnMinionsMerged();
 			}
 
-			Achievements.Instance.Increase(AchievementsEnum.MergeExplorer);
+			Achievements.Instance.Increase(AchievementsEnum.MergerExplorer);
 
 			AnalyticsManager.Instance.SendEvent(AnalyticsEvent.MinionDiscovered);
 			AnalyticsManager.Instance.SendEvent(AnalyticsEvent.DiscoverWorld1_Minion, LastUnlockedMinion);

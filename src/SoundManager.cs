@@ -41,8 +41,6 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
 
     public void PlaySound(Sounds s)
     {
-        // Sounds.CoinProduce has no case here, so asking for it plays nothing even though a clip
-        // field exists.
         switch(s)
         {
             case Sounds.Clicker:
@@ -74,6 +72,9 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
                 break;
             case Sounds.DropBox:
                 _audioSource.PlayOneShot(DropBox);
+                break;
+            case Sounds.CoinProduce:
+                _audioSource.PlayOneShot(CoinProduce);
                 break;
             case Sounds.ShowSpeech:
                 _audioSource.PlayOneShot(ShowSpeech);

@@ -1,0 +1,8 @@
+public enum AchievementsEnum
+{
+    MergerExplorer,
+    GottaTapFast,
+    Unpacker,
+    NoviceMerger,
+    LittleFarmer
+}

@@ -1,0 +1,5 @@
+public enum MinionAnimationType
+{
+    Bounce,
+    Rotate
+}

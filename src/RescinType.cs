@@ -1,0 +1,5 @@
+public enum RescinType
+{
+    Default,
+    Princess
+}

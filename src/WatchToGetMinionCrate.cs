@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WatchToGetMinionCrate : MonoBehaviour
+{
+    public int MinionIndex;
+}

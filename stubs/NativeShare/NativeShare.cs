@@ -1,0 +1,40 @@
+// Stand-in for NativeShare, the OS share sheet: the screenshot is a blank placeholder PNG, and sharing is printed.
+using System;
+using System.IO;
+using UnityEngine;
+
+public class NativeShare : MonoBehaviour
+{
+    public string ScreenshotName = "screenshot.png";
+
+    // A valid 1x1 transparent PNG.
+    private static readonly byte[] _blankPng =
+    {
+        0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0x00, 0x00, 0x00, 0x0D, 0x49, 0x48, 0x44, 0x52,
+        0x00, 0x00, 0x00, 0x01, 0x00, 0x00, 0x00, 0x01, 0x08, 0x06, 0x00, 0x00, 0x00, 0x1F, 0x15, 0xC4,
+        0x89, 0x00, 0x00, 0x00, 0x0B, 0x49, 0x44, 0x41, 0x54, 0x78, 0x9C, 0x63, 0x60, 0x00, 0x02, 0x00,
+        0x00, 0x05, 0x00, 0x01, 0x7A, 0x5E, 0xAB, 0x3F, 0x00, 0x00, 0x00, 0x00, 0x49, 0x45, 0x4E, 0x44,
+        0xAE, 0x42, 0x60, 0x82
+    };
+
+    private string ScreenshotPath
+    {
+        get { return Application.persistentDataPath + "/" + ScreenshotName; }
+    }
+
+    public void ShareScreenshotWithText()
+    {
+        File.WriteAllBytes(ScreenshotPath, _blankPng);
+        Console.WriteLine("share: screenshot taken " + ScreenshotPath);
+    }
+
+    public void ShareWithDelay()
+    {
+        Invoke("ShareScreenshot", 0.5f);
+    }
+
+    private void ShareScreenshot()
+    {
+        Console.WriteLine("share: " + ScreenshotPath + " shared");
+    }
+}

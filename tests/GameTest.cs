@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays the game through the host, as a player at the terminal, with its own save folder,
+/// and reads what was printed.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string _saves = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    readonly TextWriter _console = Console.Out;
+    readonly StringWriter _out = new StringWriter();
+
+    protected GameTest()
+    {
+        Application.persistentDataPath = _saves;
+        Console.SetOut(_out);
+    }
+
+    /// <summary>Starts the game; a returning player past the tutorial unless told otherwise.</summary>
+    protected void Start(bool tutorialDone = true)
+    {
+        if (tutorialDone)
+            PlayerPrefs.SetInt("TutorialStep", (int)TutorialStep.Finished);
+        Host.Load();
+    }
+
+    protected void Play(params string[] commands)
+    {
+        foreach (string command in commands)
+            Host.Execute(command);
+    }
+
+    protected void Restart()
+    {
+        Play("quit");
+        Host.Load();
+    }
+
+    /// <summary>What was printed since the last call.</summary>
+    protected string Printed()
+    {
+        string printed = _out.ToString();
+        _out.GetStringBuilder().Clear();
+        return printed;
+    }
+
+    protected static Cell Cell(int number) { return Map.Instance.Cells[number - 1]; }
+
+    protected static GameObject Shown(string name) { return Host.Find(name); }
+
+    protected static Minion MinionIn(int cell) { return Cell(cell).GetComponentInChildren<Minion>(); }
+
+    protected static Crate CrateIn(int cell) { return Cell(cell).GetComponentInChildren<Crate>(); }
+
+    /// <summary>Drops a crate (key B) into a random free cell and opens it; returns the cell.</summary>
+    protected int DropAndOpen()
+    {
+        Play("key B", "wait 1");
+        int cell = Enumerable.Range(1, Map.Instance.Cells.Count).First(n => CrateIn(n) != null);
+        Play("tap Cell_" + cell, "wait 1");
+        return cell;
+    }
+
+    public void Dispose()
+    {
+        PlayerLoop.Reset();
+        Console.SetOut(_console);
+        if (Directory.Exists(_saves))
+            Directory.Delete(_saves, true);
+    }
+}
