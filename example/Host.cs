@@ -121,8 +121,8 @@ public static class Host
     {
         if (from == null || to == null)
             return;
-        GameObject item = from.GetComponent<Cell>().Item;
-        if (item == null || item.GetComponent<IBeginDragHandler>() == null)
+        GameObject item = (from.GetComponentInChildren<IBeginDragHandler>() as Component)?.gameObject;
+        if (item == null)
         {
             Console.WriteLine("nothing to drag in " + from.name);
             return;
@@ -153,12 +153,10 @@ public static class Host
     {
         foreach (Cell cell in Map.Instance.Cells)
         {
-            GameObject item = cell.Item;
-            string shown = item == null ? "empty" : item.name.Replace("(Clone)", "");
-            if (item != null && item.GetComponent<Minion>() != null)
-                shown += " kind " + item.GetComponent<Minion>().Index;
-            else if (item != null && item.GetComponent<Crate>() != null)
-                shown += " kind " + item.GetComponent<Crate>().MinionIndex;
+            Minion minion = cell.GetComponentInChildren<Minion>();
+            Crate crate = cell.GetComponentInChildren<Crate>();
+            string shown = minion != null ? "minion kind " + minion.Index : crate != null ? "crate kind " + crate.MinionIndex
+                : cell.Item == null ? "empty" : cell.Item.name.Replace("(Clone)", "");
             if (cell.NumberText.transform.parent.gameObject.activeSelf)
                 shown += " [" + cell.NumberText.text + "]";
             Console.WriteLine(cell.name + ": " + shown);

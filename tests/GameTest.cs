@@ -15,6 +15,10 @@ public abstract class GameTest : IDisposable
     readonly string _saves = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     readonly TextWriter _console = Console.Out;
     readonly StringWriter _out = new StringWriter();
+    string _log = "";
+
+    /// <summary>A game that logs an error has broken a job, unless the test asks for it.</summary>
+    protected bool ErrorsExpected;
 
     protected GameTest()
     {
@@ -28,6 +32,20 @@ public abstract class GameTest : IDisposable
         if (tutorialDone)
             PlayerPrefs.SetInt("TutorialStep", (int)TutorialStep.Finished);
         Host.Load();
+    }
+
+    /// <summary>A game saved before this start: its coins, and minions of these kinds in cells 1, 2, ...</summary>
+    protected static void Saved(double coins, params int[] kinds)
+    {
+        PlayerPrefs.SetString("TotalCoins", coins.ToString());
+        PlayerPrefs.SetString("CPS", "0");
+        PlayerPrefs.SetInt("AllMinionsCount", kinds.Length);
+        for (int i = 0; i < kinds.Length; i++)
+        {
+            PlayerPrefs.SetInt("AllMinionsIndexes" + i, kinds[i]);
+            PlayerPrefs.SetInt("AllMinionsCellsIndexes" + i, i);
+        }
+        PlayerPrefs.SetInt("LastUnlockedMinion", kinds.Length > 0 ? kinds.Max() : 0);
     }
 
     protected void Play(params string[] commands)
@@ -47,6 +65,7 @@ public abstract class GameTest : IDisposable
     {
         string printed = _out.ToString();
         _out.GetStringBuilder().Clear();
+        _log += printed;
         return printed;
     }
 
@@ -73,5 +92,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(_console);
         if (Directory.Exists(_saves))
             Directory.Delete(_saves, true);
+        if (!ErrorsExpected)
+            Assert.DoesNotContain("error:", _log + Printed());
     }
 }

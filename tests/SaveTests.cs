@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+    [Fact]
+    public void APauseAfterTwentySecondsKeepsTheGameForTheNextStart()
+    {
+        Saved(5000, 3, 3, 1);
+        Start();
+        Play("wait 0.1", "drag 1 2", "wait 2", "tap NewMinionPanel", "key L", "tap ShopButton", "tap ShopItem_1", "wait 1");
+        Play("pause");
+        Assert.Equal(0, PlayerPrefs.GetInt("PlayerPrefsSaveExist"));
+
+        Play("resume", "wait 20", "pause");
+        double coins = GameManager.Instance.TotalCoins;
+        double coinsSec = GameManager.Instance.CoinsSec;
+        int progress = LevelSystem.Instance.CurrentProgress;
+        int[] board = Map.Instance.Cells.Select(c => c.GetComponentInChildren<Minion>() != null ? c.GetComponentInChildren<Minion>().Index
+            : c.GetComponentInChildren<Crate>() != null ? c.GetComponentInChildren<Crate>().MinionIndex : -1).ToArray();
+        Restart();
+        Play("wait 0.1");
+        Assert.Equal(coins, GameManager.Instance.TotalCoins, 6);
+        Assert.Equal(coinsSec, GameManager.Instance.CoinsSec, 6);
+        Assert.Equal(1, LevelSystem.Instance.CurrentLevel);
+        Assert.Equal(progress, LevelSystem.Instance.CurrentProgress);
+        Assert.Equal(7, Map.Instance.Cells.Count);
+        Assert.Equal(board, Map.Instance.Cells.Select(c => c.GetComponentInChildren<Minion>() != null ? c.GetComponentInChildren<Minion>().Index : -1));
+        Assert.Equal(4, MinionsManager.Instance.LastUnlockedMinion);
+        Assert.Equal(1, Shop.Instance.MinionItemsLst[0].HowManyBought);
+        Assert.Equal(2, Achievements.Instance.AchievementsLst[0].GetCurrPoints());
+        Assert.Equal(TutorialStep.Finished, TutorialManager.Instance.currentStep);
+    }
+
+    [Fact]
+    public void TheOlderSaveFileIsReadOnlyWhileNoPrefsSaveExistsAndHoldsOnlySaveData()
+    {
+        var data = new SaveData { TotalCoins = 1234, CPS = 9, CurrentLevel = 2, CurrentLevelProgress = 3, LastUnlockedMinionIndex = 5 };
+        data.AllMinionsIndexes.AddRange(new[] { 4, 5 });
+        data.AllMinionsCellsIndexes.AddRange(new[] { 0, 7 });
+        data.HowManyWasBoughtLst.Add(3);
+        for (int i = 0; i < 5; i++)
+        {
+            data.AchievementsCurrLevelLst.Add(1);
+            data.AchievementsCurrPointsLst.Add(6);
+            data.AchievementsRewardAvailableLst.Add(false);
+        }
+        Write(data);
+        Start();
+        Play("wait 1.1");
+        Assert.Equal("1.23K", UIManager.Instance.TotalCoinsText.text);
+        Assert.Equal(2, LevelSystem.Instance.CurrentLevel);
+        Assert.Equal(8, Map.Instance.Cells.Count);
+        Assert.Equal(4, MinionIn(1).Index);
+        Assert.Equal(5, MinionIn(8).Index);
+        Assert.Equal(3, Shop.Instance.MinionItemsLst[0].HowManyBought);
+        Assert.Equal(6, Achievements.Instance.AchievementsLst[4].GetCurrPoints());
+
+        PlayerPrefs.SetInt("PlayerPrefsSaveExist", 1);
+        Restart();
+        Assert.Equal(0, LevelSystem.Instance.CurrentLevel);
+
+        PlayerPrefs.SetInt("PlayerPrefsSaveExist", 0);
+        Write(new List<string> { "not a save" });
+        ErrorsExpected = true;
+        Restart();
+        Assert.Contains("error: SerializationException", Printed());
+        Assert.Equal(0, LevelSystem.Instance.CurrentLevel);
+    }
+
+    static void Write(object data)
+    {
+        using (FileStream file = File.Create(Application.persistentDataPath + "/savedata.dat"))
+            new BinaryFormatter().Serialize(file, data);
+    }
+}
