@@ -17,7 +17,8 @@ public static class Host
     public static void Load()
     {
         _scene = GameScene.Load();
-        PlayerLoop.RunFrame();
+        // The first frames pass before the player can act: saved minions are back on the board.
+        PlayerLoop.Run(0.1f);
     }
 
     /// <summary>Runs one command, then a frame; false once the game has quit.</summary>

@@ -206,10 +206,11 @@ public static class GameScene
         var panels = new List<GameObject>();
         GameObject shopHUD = Panel("ShopHUD", canvas, panels);
         shop.ShopHUD = shopHUD;
-        ui.ShopButtonGO = Btn("ShopButton", canvas, () => { shopHUD.SetActive(true); tutorial.OnClick_Shop(); }, false).gameObject;
+        ui.ShopButtonGO = Toggle("ShopButton", canvas, shopHUD, true, false).gameObject;
+        ui.ShopButtonGO.GetComponent<Button>().onClick.AddListener(tutorial.OnClick_Shop);
         shop.ExclamationGO = Make("ShopExclamation", ui.ShopButtonGO.transform, false);
         ui.ShopButtonGO.GetComponent<Button>().onClick.AddListener(() => shop.ExclamationGO.SetActive(false));
-        tutorial.ShopBackButtonGO = Btn("ShopBackButton", shopHUD.transform, () => shopHUD.SetActive(false)).gameObject;
+        tutorial.ShopBackButtonGO = Toggle("ShopBackButton", shopHUD.transform, shopHUD, false).gameObject;
         watchShop.Button = Add<Button>("WatchForMinionButton", shopHUD.transform);
         for (int i = 0; i < ShopItems; i++)
         {
@@ -275,14 +276,14 @@ public static class GameScene
 
         GameObject achievementsPanel = Panel("AchievementsPanel", canvas, panels);
         achievements.ScrollRect = achievementsPanel.AddComponent<ScrollRect>();
-        achievements.AchievementsButton = Btn("AchievementsButton", canvas, () =>
+        achievements.AchievementsButton = Toggle("AchievementsButton", canvas, achievementsPanel, true, false).gameObject;
+        achievements.AchievementsButton.GetComponent<Button>().onClick.AddListener(() =>
         {
-            achievementsPanel.SetActive(true);
             achievements.ExclamationGO.SetActive(false);
             achievements.UpdateAllAchievements();
-        }, false).gameObject;
+        });
         achievements.ExclamationGO = Make("AchievementsExclamation", achievements.AchievementsButton.transform, false);
-        Btn("AchievementsCloseButton", achievementsPanel.transform, () => achievementsPanel.SetActive(false));
+        Toggle("AchievementsCloseButton", achievementsPanel.transform, achievementsPanel, false);
         achievements.PopUpAnimator = Add<Animator>("AchievementPopUp", canvas);
         achievements.PopUpText = Label("PopUpText", achievements.PopUpAnimator.transform);
         achievements.AchievementsLst.Add(Achievement(AchievementsEnum.MergerExplorer, "Merger Explorer", "Discover", "kinds", new[] { 5, 10, 20 }, achievementsPanel.transform));
@@ -294,8 +295,8 @@ public static class GameScene
         effects.CoinsBoostEffect.AddComponent<ParticleSystem>();
 
         GameObject settingsPanel = Panel("SettingsPanel", canvas, panels);
-        Btn("SettingsButton", canvas, () => settingsPanel.SetActive(true));
-        Btn("SettingsCloseButton", settingsPanel.transform, () => settingsPanel.SetActive(false));
+        Toggle("SettingsButton", canvas, settingsPanel, true);
+        Toggle("SettingsCloseButton", settingsPanel.transform, settingsPanel, false);
         settings.MusicImage = Btn("MusicButton", settingsPanel.transform, settings.OnClick_Music).GetComponent<Image>();
         settings.SoundImage = Btn("SoundButton", settingsPanel.transform, settings.OnClick_Sound).GetComponent<Image>();
         settings.NotificationCheckGO = Make("NotificationCheck", Btn("NotificationsButton", settingsPanel.transform, settings.OnClick_Notification).transform);
@@ -313,7 +314,7 @@ public static class GameScene
         offerTimer.TimerText = Label("TimerText", offerTimer.LimitedOfferButtonGO.transform);
         offerTimer.Timer2Text = Label("OfferTimerText", offer.transform);
         purchaser.CoinsBoostText = Label("CoinsBoostText", offer.transform);
-        Btn("OfferCloseButton", offer.transform, () => offer.SetActive(false));
+        Toggle("OfferCloseButton", offer.transform, offer, false);
         Button pack1 = Btn("Pack1Button", offer.transform, () => purchaser.BuyProductID("pack1"));
         Button pack2 = Btn("Pack2Button", offer.transform, () => purchaser.BuyProductID("pack2"));
         Button pack3 = Btn("Pack3Button", offer.transform, () => purchaser.BuyProductID("pack3"));
@@ -328,7 +329,7 @@ public static class GameScene
         purchaser.MasterBundleCoinsText = Label("MasterBundleCoins", pack3.transform);
         purchaser.successHUD = Panel("SuccessHUD", canvas, panels);
         purchaser.successDescriptionText = Label("SuccessText", purchaser.successHUD.transform);
-        Btn("SuccessCloseButton", purchaser.successHUD.transform, () => purchaser.successHUD.SetActive(false));
+        Toggle("SuccessCloseButton", purchaser.successHUD.transform, purchaser.successHUD, false);
 
         rateMe.Panel = Panel("RateMePanel", canvas, panels);
         rateMe.Panel.AddComponent<Animator>();
@@ -340,7 +341,7 @@ public static class GameScene
             stars.starsAnimators[i] = Add<Animator>("Star_" + (i + 1), stars.transform);
         }
         Btn("RateButton", rateMe.Panel.transform, () => { rateMe.OnClick_Rate(); rateMe.Panel.SetActive(false); });
-        rateMe.CloseButton = Btn("RateMeCloseButton", rateMe.Panel.transform, () => rateMe.Panel.SetActive(false)).gameObject;
+        rateMe.CloseButton = Toggle("RateMeCloseButton", rateMe.Panel.transform, rateMe.Panel, false).gameObject;
 
         GameObject sharePanel = Panel("SharePanel", canvas, panels);
         Set(share, "sharePanel", sharePanel);
@@ -364,7 +365,7 @@ public static class GameScene
         ui.NotEnoughTitleAnimator = Add<Animator>("NotEnoughTitle", ui.NotEnoughSpaceHUD.transform);
         Label("NotEnoughText", ui.NotEnoughTitleAnimator.transform, "Not enough space: merge or open what is on the board.");
         ui.NotEnoughFullImgAnimator = Add<Animator>("NotEnoughFullImg", ui.NotEnoughSpaceHUD.transform);
-        Btn("NotEnoughCloseButton", ui.NotEnoughSpaceHUD.transform, () => ui.NotEnoughSpaceHUD.SetActive(false));
+        Toggle("NotEnoughCloseButton", ui.NotEnoughSpaceHUD.transform, ui.NotEnoughSpaceHUD, false);
 
         ui.DoubleCoinsProductionButtonGO = Btn("DoubleCoinsButton", canvas, doubleCoins.OnClick_Activate, false).gameObject;
         gift.GiftButtonGO = Btn("GiftButton", canvas, gift.OnClick_OpenGift, false).gameObject;
@@ -374,7 +375,7 @@ public static class GameScene
         pollfish.Button = Btn("SurveyButton", canvas, pollfish.OnClick_ShowPullfish, false).gameObject;
         pollfish.PollfishSuccessPanel = Panel("PollfishSuccessPanel", canvas, panels);
         Label("PollfishSuccessText", pollfish.PollfishSuccessPanel.transform, "Thank you! Enjoy the golden finger for free.");
-        Btn("PollfishSuccessCloseButton", pollfish.PollfishSuccessPanel.transform, () => pollfish.PollfishSuccessPanel.SetActive(false));
+        Toggle("PollfishSuccessCloseButton", pollfish.PollfishSuccessPanel.transform, pollfish.PollfishSuccessPanel, false);
         Set(ui, "allPanels", panels);
 
         scene.SetActive(true);
@@ -406,6 +407,15 @@ public static class GameScene
         var button = Add<Button>(name, parent, active);
         button.gameObject.AddComponent<Image>();
         button.onClick.AddListener(onClick);
+        return button;
+    }
+
+    // Opens or closes a panel, with the panel's sound and the button's own analytics event.
+    static Button Toggle(string name, Transform parent, GameObject panel, bool open, bool active = true)
+    {
+        Button button = Btn(name, parent, () => panel.SetActive(open), active);
+        button.onClick.AddListener(() => SoundManager.Instance.PlaySound(open ? "OpenPanel" : "ClosePanel"));
+        button.onClick.AddListener(() => AnalyticsManager.Instance.OnClick_SendEvent(name));
         return button;
     }
 

@@ -326,13 +326,14 @@ public class Save : SingletonBehaviour<Save> {
                 // Booleans are stored as 1 for true and 0 for false.
                 Achievements.Instance.AchievementsLst[i].SetRewardAvailable(PlayerPrefs.GetInt("AchievementsRewardAvailableLst" + i.ToString()) == 1);
             }
+            Invoke(nameof(UpdateUIWithDelay), 1);
         }
     }
 
     void UpdateUIWithDelay()
     {
         UIManager.Instance.DisplayTotalCoins(GameManager.Instance.TotalCoins);
-        UIManager.Instance.DisplayCoinsSec(GameManager.Instance.CoinsSec);
+        UIManager.Instance.DisplayCoinsSec(GameManager.Instance.CoinsSec / 2d);
     }
 
     //CONTEXT MENU

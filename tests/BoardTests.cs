@@ -44,7 +44,7 @@ public class BoardTests : GameTest
     {
         Saved(0, 0, 0, 1);
         Start();
-        Play("wait 0.1", "drag 1 4");
+        Play("drag 1 4");
         Assert.Null(MinionIn(1));
         Assert.True(Cell(1).IsEmpty);
         Assert.False(Cell(1).NumberText.transform.parent.gameObject.activeSelf);
@@ -75,7 +75,6 @@ public class BoardTests : GameTest
     {
         Saved(0, 29, 29, 3);
         Start();
-        Play("wait 0.1");
         MinionIn(1).OnBeginDrag(new PointerEventData());
         Assert.True(Cell(2).SelectedGO.activeSelf);
         Assert.False(Cell(3).SelectedGO.activeSelf);

@@ -9,7 +9,7 @@ public class ProgressTests : GameTest
     {
         Saved(0, 3, 3);
         Start();
-        Play("wait 0.1", "drag 1 2");
+        Play("drag 1 2");
         Assert.NotNull(Shown("NewMinionPanel"));
         Assert.Equal("Kind 5", MinionsManager.Instance.NameAnim.GetComponentInChildren<UnityEngine.UI.Text>().text);
         Assert.Same(MinionsManager.Instance.Sprites[4], MinionsManager.Instance.MinionAnim.GetComponent<UnityEngine.UI.Image>().sprite);
@@ -27,7 +27,7 @@ public class ProgressTests : GameTest
     {
         Saved(0, 5, 5);
         Start();
-        Play("wait 0.1", "drag 1 2", "wait 2", "tap NewMinionPanel");
+        Play("drag 1 2", "wait 2", "tap NewMinionPanel");
         Assert.False(Shop.Instance.MinionItemsLst[1].LockedGO.activeSelf);
         Assert.True(Shop.Instance.MinionItemsLst[2].LockedGO.activeSelf);
         Play("wait 9");

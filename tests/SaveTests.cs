@@ -12,7 +12,7 @@ public class SaveTests : GameTest
     {
         Saved(5000, 3, 3, 1);
         Start();
-        Play("wait 0.1", "drag 1 2", "wait 2", "tap NewMinionPanel", "key L", "tap ShopButton", "tap ShopItem_1", "wait 1");
+        Play("drag 1 2", "wait 2", "tap NewMinionPanel", "key L", "tap ShopButton", "tap ShopItem_1", "wait 1");
         Play("pause");
         Assert.Equal(0, PlayerPrefs.GetInt("PlayerPrefsSaveExist"));
 
@@ -23,9 +23,10 @@ public class SaveTests : GameTest
         int[] board = Map.Instance.Cells.Select(c => c.GetComponentInChildren<Minion>() != null ? c.GetComponentInChildren<Minion>().Index
             : c.GetComponentInChildren<Crate>() != null ? c.GetComponentInChildren<Crate>().MinionIndex : -1).ToArray();
         Restart();
-        Play("wait 0.1");
         Assert.Equal(coins, GameManager.Instance.TotalCoins, 6);
         Assert.Equal(coinsSec, GameManager.Instance.CoinsSec, 6);
+        Play("wait 1");
+        Assert.Equal(Utilities.NiceFormatCPS(coinsSec, 2), UIManager.Instance.CoinsSecText.text);
         Assert.Equal(1, LevelSystem.Instance.CurrentLevel);
         Assert.Equal(progress, LevelSystem.Instance.CurrentProgress);
         Assert.Equal(7, Map.Instance.Cells.Count);
@@ -53,6 +54,7 @@ public class SaveTests : GameTest
         Start();
         Play("wait 1.1");
         Assert.Equal("1.23K", UIManager.Instance.TotalCoinsText.text);
+        Assert.Equal("9", UIManager.Instance.CoinsSecText.text);
         Assert.Equal(2, LevelSystem.Instance.CurrentLevel);
         Assert.Equal(8, Map.Instance.Cells.Count);
         Assert.Equal(4, MinionIn(1).Index);
