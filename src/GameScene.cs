@@ -281,6 +281,8 @@ public static class GameScene
         {
             achievements.ExclamationGO.SetActive(false);
             achievements.UpdateAllAchievements();
+            achievements.DisableScrollRect();
+            achievements.EnableScrollRectExecute();
         });
         achievements.ExclamationGO = Make("AchievementsExclamation", achievements.AchievementsButton.transform, false);
         Toggle("AchievementsCloseButton", achievementsPanel.transform, achievementsPanel, false);
@@ -310,7 +312,9 @@ public static class GameScene
         purchaser.limitedOfferHUD = offer;
         purchaser.LimitedOfferHUDAnimator = offer.AddComponent<Animator>();
         purchaser.inAppButtonGO = Btn("InAppButton", canvas, purchaser.OnClick_DisplayOfferWithDelay, false).gameObject;
+        purchaser.inAppButtonGO.GetComponent<Button>().onClick.AddListener(purchaser.UpdateCoinsBoostText);
         offerTimer.LimitedOfferButtonGO = Btn("LimitedOfferButton", canvas, purchaser.OnClick_DisplayOfferWithDelay, false).gameObject;
+        offerTimer.LimitedOfferButtonGO.GetComponent<Button>().onClick.AddListener(purchaser.UpdateCoinsBoostText);
         offerTimer.TimerText = Label("TimerText", offerTimer.LimitedOfferButtonGO.transform);
         offerTimer.Timer2Text = Label("OfferTimerText", offer.transform);
         purchaser.CoinsBoostText = Label("CoinsBoostText", offer.transform);
