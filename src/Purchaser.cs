@@ -451,6 +451,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             {
                 ms[i].Index = 2;
                 ms[i].GetComponent<Image>().sprite = MinionsManager.Instance.Sprites[2];
+                ms[i].GetCell().DisplayNumber(2);
             }
         }
     }
@@ -526,6 +527,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             {
                 ms[i].Index = 2;
                 ms[i].GetComponent<Image>().sprite = MinionsManager.Instance.Sprites[2];
+                ms[i].GetCell().DisplayNumber(2);
             }
         }
     }
@@ -539,6 +541,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             {
                 ms[i].Index = 5;
                 ms[i].GetComponent<Image>().sprite = MinionsManager.Instance.Sprites[5];
+                ms[i].GetCell().DisplayNumber(5);
             }
         }
         if (MinionsManager.Instance.LastUnlockedMinion < 5)

@@ -24,7 +24,8 @@ public class BoardTests : GameTest
     [Fact]
     public void BundlesRaiseLowCrates()
     {
-        Saved(1000);
+        Saved(0, 0);
+        PlayerPrefs.SetString("TotalCoins", "1000");
         PlayerPrefs.SetInt("BetterCrates", 1);
         Start();
         Play("wait 2");
@@ -42,7 +43,7 @@ public class BoardTests : GameTest
     [Fact]
     public void MinionsMoveSwapAndMergeByDragging()
     {
-        Saved(0, 0, 0, 1);
+        Saved(1, 0, 0, 0, 1);
         Start();
         Play("drag 1 4");
         Assert.Null(MinionIn(1));
@@ -73,7 +74,7 @@ public class BoardTests : GameTest
     [Fact]
     public void DraggingHighlightsEqualMinionsAndNeitherTheLastKindNorACrateTakesADrop()
     {
-        Saved(0, 29, 29, 3);
+        Saved(29, 0, 29, 29, 3);
         Start();
         MinionIn(1).OnBeginDrag(new PointerEventData());
         Assert.True(Cell(2).SelectedGO.activeSelf);
@@ -97,7 +98,7 @@ public class BoardTests : GameTest
     [Fact]
     public void EveryMinionAddsItsRateEveryTwoSecondsWithAFloatingLabel()
     {
-        Saved(0, 2);
+        Saved(2, 0, 2);
         Start();
         Play("wait 2.1");
         double rate = MinionsManager.Instance.CoinsProduce[2];
@@ -112,7 +113,7 @@ public class BoardTests : GameTest
     [Fact]
     public void DoubledProductionAndBundlesMultiplyTheRate()
     {
-        Saved(0, 2);
+        Saved(2, 0, 2);
         PlayerPrefs.SetInt("MasterBundle", 1);
         Start();
         Play("tap DoubleCoinsButton", "wait 2.1");

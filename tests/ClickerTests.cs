@@ -4,8 +4,6 @@ using Xunit;
 
 public class ClickerTests : GameTest
 {
-    static int Crates() { return Map.Instance.Cells.Count(c => c.GetComponentInChildren<Crate>() != null); }
-
     [Fact]
     public void TapsTakeSecondsOffUntilACrateDropsAndAFullBoardStopsTheTimer()
     {

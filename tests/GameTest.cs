@@ -34,18 +34,25 @@ public abstract class GameTest : IDisposable
         Host.Load();
     }
 
-    /// <summary>A game saved before this start: its coins, and minions of these kinds in cells 1, 2, ...</summary>
-    protected static void Saved(double coins, params int[] kinds)
+    /// <summary>A game saved before this start at that level, whose newest kind is lastKind, with these kinds in Cell_1, Cell_2, ...</summary>
+    protected static void Saved(int lastKind, int level, params int[] kinds)
     {
-        PlayerPrefs.SetString("TotalCoins", coins.ToString());
-        PlayerPrefs.SetString("CPS", "0");
+        PlayerPrefs.SetString("TotalCoins", "0");
+        PlayerPrefs.SetString("CPS", kinds.Sum(k => Math.Pow(3, k)).ToString());
+        PlayerPrefs.SetInt("CurrentLevel", level);
+        PlayerPrefs.SetInt("LastUnlockedMinion", lastKind);
         PlayerPrefs.SetInt("AllMinionsCount", kinds.Length);
         for (int i = 0; i < kinds.Length; i++)
         {
             PlayerPrefs.SetInt("AllMinionsIndexes" + i, kinds[i]);
             PlayerPrefs.SetInt("AllMinionsCellsIndexes" + i, i);
         }
-        PlayerPrefs.SetInt("LastUnlockedMinion", kinds.Length > 0 ? kinds.Max() : 0);
+    }
+
+    /// <summary>Merges Cell_1 into Cell_2, a new kind, and taps the discovery panel away.</summary>
+    protected void Discover()
+    {
+        Play("wait 1", "drag 1 2", "wait 2", "tap NewMinionPanel", "wait 1");
     }
 
     protected void Play(params string[] commands)
@@ -76,6 +83,20 @@ public abstract class GameTest : IDisposable
     protected static Minion MinionIn(int cell) { return Cell(cell).GetComponentInChildren<Minion>(); }
 
     protected static Crate CrateIn(int cell) { return Cell(cell).GetComponentInChildren<Crate>(); }
+
+    /// <summary>The number of the cell holding an item of that name, or 0.</summary>
+    protected static int CellWith(string item)
+    {
+        return Enumerable.Range(1, Map.Instance.Cells.Count).FirstOrDefault(n => Cell(n).Item != null && Cell(n).Item.name.StartsWith(item));
+    }
+
+    protected static int Crates() { return Map.Instance.Cells.Count(c => c.GetComponentInChildren<Crate>() != null); }
+
+    protected static string Text(string name) { return Shown(name).GetComponent<UnityEngine.UI.Text>().text; }
+
+    protected static bool Playing(string name, string state) { return Shown(name).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state); }
+
+    protected static double Coins { get { return GameManager.Instance.TotalCoins; } }
 
     /// <summary>Drops a crate (key B) into a random free cell and opens it; returns the cell.</summary>
     protected int DropAndOpen()

@@ -7,7 +7,7 @@ public class ProgressTests : GameTest
     [Fact]
     public void ANewKindShowsItsPanelWhichATapClosesAfterTheReveal()
     {
-        Saved(0, 3, 3);
+        Saved(3, 0, 3, 3);
         Start();
         Play("drag 1 2");
         Assert.NotNull(Shown("NewMinionPanel"));
@@ -25,7 +25,7 @@ public class ProgressTests : GameTest
     [Fact]
     public void KindSixUnlocksTheSecondShopItemAndTheShareBox()
     {
-        Saved(0, 5, 5);
+        Saved(5, 0, 5, 5);
         Start();
         Play("drag 1 2", "wait 2", "tap NewMinionPanel");
         Assert.False(Shop.Instance.MinionItemsLst[1].LockedGO.activeSelf);

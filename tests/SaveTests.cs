@@ -10,7 +10,8 @@ public class SaveTests : GameTest
     [Fact]
     public void APauseAfterTwentySecondsKeepsTheGameForTheNextStart()
     {
-        Saved(5000, 3, 3, 1);
+        Saved(3, 0, 3, 3, 1);
+        PlayerPrefs.SetString("TotalCoins", "5000");
         Start();
         Play("drag 1 2", "wait 2", "tap NewMinionPanel", "key L", "tap ShopButton", "tap ShopItem_1", "wait 1");
         Play("pause");

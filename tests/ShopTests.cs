@@ -7,7 +7,8 @@ public class ShopTests : GameTest
     [Fact]
     public void BuyingAnUnlockedItemDropsAShopCrateAndRaisesItsPrice()
     {
-        Saved(1000);
+        Saved(0, 0);
+        PlayerPrefs.SetString("TotalCoins", "1000");
         Start();
         Play("tap ShopButton", "tap ShopItem_1", "wait 1");
         Assert.Equal(900, GameManager.Instance.TotalCoins);
@@ -25,7 +26,8 @@ public class ShopTests : GameTest
     [Fact]
     public void TooFewCoinsOrNoFreeCellSaySoAndUnaffordableItemsFade()
     {
-        Saved(200);
+        Saved(0, 0);
+        PlayerPrefs.SetString("TotalCoins", "200");
         Start();
         Assert.Equal(1f, Shop.Instance.MinionItemsLst[0].BuyButtonImage.color.a);
         Assert.Equal(0.5f, Shop.Instance.MinionItemsLst[1].BuyButtonImage.color.a);

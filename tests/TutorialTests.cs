@@ -52,6 +52,26 @@ public class TutorialTests : GameTest
         Assert.Equal(board.Max(), MinionsManager.Instance.Minions.Where(m => m).Max(m => m.Index));
     }
 
+    [Fact]
+    public void AStartMidWayRebuildsTheBoardOfItsStep()
+    {
+        PlayerPrefs.SetInt("TutorialStep", (int)TutorialStep.IdenticalCanBeMerged);
+        Start(tutorialDone: false);
+        Assert.NotNull(Shown("Speech_4"));
+        Assert.Equal(0, MinionIn(2).Index);
+        Assert.Equal(0, MinionIn(3).Index);
+        Play("drag 2 3", "wait 2");
+        Assert.Equal(1, MinionIn(3).Index);
+
+        PlayerPrefs.SetInt("TutorialStep", (int)TutorialStep.RepeatedlyTapDoDrop);
+        Restart();
+        Play("wait 1.5");
+        Assert.Equal(1, MinionIn(3).Index);
+        Assert.NotNull(Shown("AnimationPanel"));
+        Play("wait 11", "tap AnimationNextButton", "wait 2");
+        Assert.NotNull(Shown("ClickerButton"));
+    }
+
     void MergeEqualMinions()
     {
         for (bool merged = true; merged;)

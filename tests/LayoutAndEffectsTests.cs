@@ -1,0 +1,55 @@
+using UnityEngine;
+using Xunit;
+
+public class LayoutAndEffectsTests : GameTest
+{
+    [Fact]
+    public void APhoneGetsThePhoneLayoutAndABigScreenTheTabletOne()
+    {
+        Start();
+        Assert.Equal(300f, Map.Instance.grid.cellSize.x);
+        Screen.dpi = 160f;
+        try
+        {
+            Restart();
+            Assert.Equal(DeviceType.Tablet, MapSettings.Instance.DeviceType);
+            Assert.Equal(450f, Map.Instance.grid.cellSize.x);
+            Assert.Equal(30, Map.Instance.grid.padding.left);
+        }
+        finally
+        {
+            Screen.dpi = 440f;
+        }
+    }
+
+    [Fact]
+    public void MergesCoinsPanelsAndIdleTimeShowTheirEffects()
+    {
+        Saved(3, 0, 0, 0);
+        Start();
+        Play("wait 1", "drag 1 2");
+        Assert.NotNull(Shown("Cell_2/Fusion"));
+        Assert.True(Playing("Cell_2/Fusion", "Start"));
+        Assert.NotNull(Shown("LevelParticle/Particles"));
+        Play("wait 0.5");
+        Assert.Null(Shown("Cell_2/Fusion"));
+        Assert.Null(Shown("LevelParticle/Particles"));
+
+        for (int i = 0; i < 20 && Cell(2).GetComponentInChildren<CoinsProduce>() == null; i++)
+            Play("wait 0.1");
+        Assert.Equal("3", Cell(2).GetComponentInChildren<CoinsProduce>().GetComponentInChildren<UnityEngine.UI.Text>().text);
+
+        Play("key L", "wait 2");
+        Assert.True(Playing("LevelUpPanel/Title", "Start"));
+        Assert.True(Playing("LevelUpPanel/TapToContinue", "Start"));
+        Play("tap LevelUpPanel", "wait 1");
+        Assert.Null(Shown("LevelUpPanel"));
+
+        Play("tap ClickerButton", "wait 4");
+        Assert.Null(Shown("HelperFinger"));
+        Play("wait 1.5");
+        Assert.NotNull(Shown("HelperFinger"));
+        Play("tap ClickerButton");
+        Assert.Null(Shown("HelperFinger"));
+    }
+}
