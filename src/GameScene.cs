@@ -116,6 +116,7 @@ public static class GameScene
         GameObject stickyBox = Box("StickyBox", prefabs);
         stickyBox.GetComponent<Button>().onClick.AddListener(stickyBox.AddComponent<BoxButton>().OnClick_Box);
         GameObject coinsBoxPrefab = Box("CoinsBox", prefabs);
+        coinsBoxPrefab.GetComponent<Button>().onClick.AddListener(coinsBox.OnClick_CoinsBox);
         GameObject mysteryPrefab = Make("MysteryBox", prefabs);
         mysteryPrefab.AddComponent<Image>();
         mysteryPrefab.AddComponent<Button>().onClick.AddListener(mysteryPrefab.AddComponent<MysteryBoxCrate>().OnClick_Open);
@@ -129,8 +130,10 @@ public static class GameScene
         Set(rateMeSpawner, "rateMeBoxPrefab", rateMeBox);
         Set(sharingSpawner, "sharingBoxPrefab", sharingBox);
         stickySpawner.BoxPrefab = stickyBox;
-        coinsBox.CoinsBoxPrefab = coinsBoxPrefab;
-        mysteryBox.MysteryBoxCratePrefab = mysteryPrefab;
+        coinsBox.Spawner = Add<BoxSpawner>("CoinsBoxSpawner", managers);
+        coinsBox.Spawner.BoxPrefab = coinsBoxPrefab;
+        mysteryBox.Spawner = Add<BoxSpawner>("MysteryBoxSpawner", managers);
+        mysteryBox.Spawner.BoxPrefab = mysteryPrefab;
 
         // Data: the minion kinds, levels and grid layouts
         minions.Minions = new List<Minion>();

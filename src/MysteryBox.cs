@@ -1,4 +1,4 @@
-using DG.Tweening;
+using StickyFinger;
 using UnityEngine;
 
 /// <summary>
@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class MysteryBox : SingletonBehaviour<MysteryBox>
 {
-    public GameObject MysteryBoxCratePrefab;
+    // Drops the mystery box into a free cell.
+    public BoxSpawner Spawner;
     public float Interval = 120f;
     // Used once Mystery Sherlock is bought.
     public float SherlockInterval = 60f;
@@ -26,24 +27,10 @@ public class MysteryBox : SingletonBehaviour<MysteryBox>
 
     public void DropMysteryBoxIfAvailable()
     {
-        if (_isAvailable && Map.Instance.IsFreeCellAvailable())
+        if (_isAvailable)
         {
             _isAvailable = false;
-
-            GameObject box = Instantiate(MysteryBoxCratePrefab);
-            Transform cellTransform = Map.Instance.GetRndFreeCellTransform();
-
-            box.transform.SetParent(cellTransform);
-            cellTransform.GetComponent<Cell>().IsEmpty = false;
-
-            float scale = MapSettings.Instance.GetCrateScale(LevelSystem.Instance.CurrentLevel);
-            box.transform.localScale = new Vector3(scale, scale, 1f);
-            box.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 60f);
-            box.GetComponent<RectTransform>().DOAnchorPosY(20f, 0.5f);
-
-            SoundManager.Instance.PlaySound(Sounds.DropBox);
-            AnalyticsManager.Instance.SendEvent(AnalyticsEvent.Drop_Box);
-
+            Spawner.AllowToSpawn();
             StartTimer();
         }
     }
