@@ -30,7 +30,7 @@ public static class GameScene
         Transform canvas = Make("Canvas", scene.transform).transform;
 
         // Shared objects
-        var gameManager = Add<GameManager>("GameManager", managers);
+        Add<GameManager>("GameManager", managers);
         var ui = Add<UIManager>("UIManager", managers);
         var sound = Add<SoundManager>("SoundManager", managers);
         var soundSource = sound.gameObject.AddComponent<AudioSource>();
@@ -49,7 +49,7 @@ public static class GameScene
         sharingSpawner.gameObject.AddComponent<NativeShare>();
         var share = sharingSpawner.gameObject.AddComponent<Share>();
         var shareReward = sharingSpawner.gameObject.AddComponent<ShareReward>();
-        var save = Add<Save>("Save", managers);
+        Add<Save>("Save", managers);
         var minions = Add<MinionsManager>("MinionsManager", managers);
         var crates = Add<CratesManager>("CratesManager", managers);
         Placeholders(crates);
