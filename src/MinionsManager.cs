@@ -93,10 +93,10 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 
 		if (!onStart)
 		{
-			// Minions restored from a save give no level progress, and the save holds coins/sec.
+			// Minions restored from a save give no level progress.
 			LevelSystem.Instance.AddProgressPoints(m.Index + 1);
-			GameManager.Instance.AddCoinsSec(CoinsProduce[m.Index]);
 		}
+		GameManager.Instance.AddCoinsSec(CoinsProduce[m.Index]);
 		
 		Cell cell = null;
 		

@@ -449,6 +449,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             if (ms[i].Index == 0 || ms[i].Index == 1)
             {
+                GameManager.Instance.AddCoinsSec(MinionsManager.Instance.CoinsProduce[2] - MinionsManager.Instance.CoinsProduce[ms[i].Index]);
                 ms[i].Index = 2;
                 ms[i].GetComponent<Image>().sprite = MinionsManager.Instance.Sprites[2];
                 ms[i].GetCell().DisplayNumber(2);
@@ -525,6 +526,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             if (ms[i].Index == 0 || ms[i].Index == 1)
             {
+                GameManager.Instance.AddCoinsSec(MinionsManager.Instance.CoinsProduce[2] - MinionsManager.Instance.CoinsProduce[ms[i].Index]);
                 ms[i].Index = 2;
                 ms[i].GetComponent<Image>().sprite = MinionsManager.Instance.Sprites[2];
                 ms[i].GetCell().DisplayNumber(2);
@@ -539,6 +541,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             if (ms[i].Index < 5)
             {
+                GameManager.Instance.AddCoinsSec(MinionsManager.Instance.CoinsProduce[5] - MinionsManager.Instance.CoinsProduce[ms[i].Index]);
                 ms[i].Index = 5;
                 ms[i].GetComponent<Image>().sprite = MinionsManager.Instance.Sprites[5];
                 ms[i].GetCell().DisplayNumber(5);

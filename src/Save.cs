@@ -156,7 +156,6 @@ public class Save : SingletonBehaviour<Save> {
             file.Close();
 
             GameManager.Instance.TotalCoins = data.TotalCoins;
-            GameManager.Instance.CoinsSec = data.CPS;
             LevelSystem.Instance.CurrentLevel = data.CurrentLevel;
             LevelSystem.Instance.CurrentProgress = data.CurrentLevelProgress;
             // The loop includes CurrentLevel itself, so level 3 calls OnLevelUp for 0, 1, 2 and 3.
@@ -282,7 +281,6 @@ public class Save : SingletonBehaviour<Save> {
         if (!String.IsNullOrEmpty(PlayerPrefs.GetString("TotalCoins")))
         {
             GameManager.Instance.TotalCoins = Convert.ToDouble(PlayerPrefs.GetString("TotalCoins"));
-            GameManager.Instance.CoinsSec = Convert.ToDouble(PlayerPrefs.GetString("CPS"));
             LevelSystem.Instance.CurrentLevel = PlayerPrefs.GetInt("CurrentLevel");
             LevelSystem.Instance.CurrentProgress = PlayerPrefs.GetInt("CurrentProgress");
             for (int i = 0; i <= LevelSystem.Instance.CurrentLevel; i++)

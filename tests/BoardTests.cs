@@ -24,14 +24,16 @@ public class BoardTests : GameTest
     [Fact]
     public void BundlesRaiseLowCrates()
     {
-        Saved(0, 0);
+        Saved(0, 0, 0);
         PlayerPrefs.SetString("TotalCoins", "1000");
         PlayerPrefs.SetInt("BetterCrates", 1);
         Start();
         Play("wait 2");
+        Assert.Equal(2, MinionIn(1).Index);
+        Assert.Equal(BoardRate, GameManager.Instance.CoinsSec, 6);
         Assert.Equal(2, MinionIn(DropAndOpen()).Index);
         Play("tap ShopButton", "tap ShopItem_1", "wait 1");
-        int shopCell = Enumerable.Range(1, 6).First(n => CrateIn(n) != null);
+        int shopCell = CellWith("Crate");
         Play("tap Cell_" + shopCell, "wait 1");
         Assert.Equal(1, MinionIn(shopCell).Index);
 

@@ -38,7 +38,6 @@ public abstract class GameTest : IDisposable
     protected static void Saved(int lastKind, int level, params int[] kinds)
     {
         PlayerPrefs.SetString("TotalCoins", "0");
-        PlayerPrefs.SetString("CPS", kinds.Sum(k => Math.Pow(3, k)).ToString());
         PlayerPrefs.SetInt("CurrentLevel", level);
         PlayerPrefs.SetInt("LastUnlockedMinion", lastKind);
         PlayerPrefs.SetInt("AllMinionsCount", kinds.Length);
@@ -97,6 +96,9 @@ public abstract class GameTest : IDisposable
     protected static bool Playing(string name, string state) { return Shown(name).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state); }
 
     protected static double Coins { get { return GameManager.Instance.TotalCoins; } }
+
+    /// <summary>What the board's minions pay per round.</summary>
+    protected static double BoardRate { get { return MinionsManager.Instance.Minions.Where(m => m).Sum(m => MinionsManager.Instance.CoinsProduce[m.Index]); } }
 
     /// <summary>Drops a crate (key B) into a random free cell and opens it; returns the cell.</summary>
     protected int DropAndOpen()

@@ -19,14 +19,15 @@ public class SaveTests : GameTest
 
         Play("resume", "wait 20", "pause");
         double coins = GameManager.Instance.TotalCoins;
-        double coinsSec = GameManager.Instance.CoinsSec;
         int progress = LevelSystem.Instance.CurrentProgress;
         int[] board = Map.Instance.Cells.Select(c => c.GetComponentInChildren<Minion>() != null ? c.GetComponentInChildren<Minion>().Index
             : c.GetComponentInChildren<Crate>() != null ? c.GetComponentInChildren<Crate>().MinionIndex : -1).ToArray();
         Restart();
         Assert.Equal(coins, GameManager.Instance.TotalCoins, 6);
-        Assert.Equal(coinsSec, GameManager.Instance.CoinsSec, 6);
         Play("wait 1");
+        // The unopened shop crate comes back as a minion that pays and is counted.
+        double coinsSec = board.Where(k => k >= 0).Sum(k => MinionsManager.Instance.CoinsProduce[k]);
+        Assert.Equal(coinsSec, GameManager.Instance.CoinsSec, 6);
         Assert.Equal(Utilities.NiceFormatCPS(coinsSec, 2), UIManager.Instance.CoinsSecText.text);
         Assert.Equal(1, LevelSystem.Instance.CurrentLevel);
         Assert.Equal(progress, LevelSystem.Instance.CurrentProgress);
@@ -41,7 +42,7 @@ public class SaveTests : GameTest
     [Fact]
     public void TheOlderSaveFileIsReadOnlyWhileNoPrefsSaveExistsAndHoldsOnlySaveData()
     {
-        var data = new SaveData { TotalCoins = 1234, CPS = 9, CurrentLevel = 2, CurrentLevelProgress = 3, LastUnlockedMinionIndex = 5 };
+        var data = new SaveData { TotalCoins = 1234, CurrentLevel = 2, CurrentLevelProgress = 3, LastUnlockedMinionIndex = 5 };
         data.AllMinionsIndexes.AddRange(new[] { 4, 5 });
         data.AllMinionsCellsIndexes.AddRange(new[] { 0, 7 });
         data.HowManyWasBoughtLst.Add(3);
@@ -55,7 +56,7 @@ public class SaveTests : GameTest
         Start();
         Play("wait 1.1");
         Assert.Equal("1.23K", UIManager.Instance.TotalCoinsText.text);
-        Assert.Equal("9", UIManager.Instance.CoinsSecText.text);
+        Assert.Equal("324", UIManager.Instance.CoinsSecText.text);
         Assert.Equal(2, LevelSystem.Instance.CurrentLevel);
         Assert.Equal(8, Map.Instance.Cells.Count);
         Assert.Equal(4, MinionIn(1).Index);

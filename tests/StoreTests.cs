@@ -63,6 +63,7 @@ public class StoreTests : GameTest
         Buy(Purchaser.Instance.kProductIDPack2);
         Play("wait 0.5");
         Assert.Equal(new[] { 2, 2, 3 }, new[] { MinionIn(1).Index, MinionIn(2).Index, MinionIn(3).Index });
+        Assert.Equal(BoardRate, GameManager.Instance.CoinsSec, 6);
         int crates = Crates();
         Play("hold ClickerButton 1");
         Assert.Equal(crates + 1, Crates());
@@ -70,6 +71,7 @@ public class StoreTests : GameTest
         Buy(Purchaser.Instance.kProductIDPack3);
         Play("wait 1");
         Assert.Equal(5, MinionIn(3).Index);
+        Assert.Equal(BoardRate, GameManager.Instance.CoinsSec, 6);
         Assert.Equal(5, MinionsManager.Instance.LastUnlockedMinion);
         int crate = CellWith("Crate");
         Play("tap Cell_" + crate, "wait 1");
