@@ -145,7 +145,9 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 		GameManager.Instance.AddCoinsSec(-CoinsProduce[m.Index]);
 
 		GameManager.Instance.AddCoinsSec(CoinsProduce[m.Index + 1]);
-		Clicker.Instance.StartTimer();
+		// In the tutorial the first tap of RepeatedlyTapDoDrop starts the timer.
+		if (TutorialManager.Instance.currentStep > TutorialStep.RepeatedlyTapDoDrop)
+			Clicker.Instance.StartTimer();
 		LevelSystem.Instance.AddProgressPoints(m.Index + 2);
 
 		if (m.Index == 2 && TutorialManager.Instance.currentStep == TutorialStep.WaitingBeforeShop)

@@ -207,8 +207,9 @@ public class Save : SingletonBehaviour<Save> {
     void SaveToPlayerPrefs()
     {
         // Saves made in the first 20 seconds after a level load are skipped, so a quick pause
-        // right after starting cannot overwrite progress with a half-loaded board.
-        if (Time.timeSinceLevelLoad > 20f)
+        // right after starting cannot overwrite progress with a half-loaded board. So are saves
+        // before the tutorial's shop step, whose earlier steps rebuild their own board on resume.
+        if (Time.timeSinceLevelLoad > 20f && TutorialManager.Instance.currentStep >= TutorialStep.OpenTheShop)
         {
             print("Save to player prefs");
 

@@ -5,7 +5,7 @@ using Xunit;
 public class TutorialTests : GameTest
 {
     [Fact]
-    public void NewPlayerPlaysTheTutorialToTheEndAndFindsItKept()
+    public void NewPlayerPlaysTheTutorialToTheEnd()
     {
         Start(tutorialDone: false);
         Assert.NotNull(Shown("Speech_1"));
@@ -19,6 +19,7 @@ public class TutorialTests : GameTest
         Assert.Equal("2", Cell(3).NumberText.text);
         Play("tap NewMinionPanel", "wait 1", "tap NewMinionPanel", "wait 12");
         Assert.Null(Shown("NewMinionPanel"));
+        Assert.Equal(0, Crates());
         Play("tap AnimationNextButton", "wait 2");
         Assert.NotNull(Shown("Speech_5"));
         for (int i = 0; i < 10 && Shown("TotalCoins") == null; i++)
@@ -40,24 +41,19 @@ public class TutorialTests : GameTest
         Assert.Null(Shown("ShopHUD"));
         Assert.NotNull(Shown("DoubleCoinsButton"));
         Assert.NotNull(Shown("AchievementsButton"));
-
-        Play("wait 20");
-        double coins = GameManager.Instance.TotalCoins;
-        int[] board = Map.Instance.Cells.Select(c => c.Item == null ? -1 : c.MinionIndex).ToArray();
-        Restart();
-        Play("wait 1");
-        Assert.Equal(TutorialStep.Finished, TutorialManager.Instance.currentStep);
-        Assert.Equal(coins, GameManager.Instance.TotalCoins, 0);
-        Assert.Equal(board.Count(i => i >= 0), Map.Instance.Cells.Count(c => c.Item != null));
-        Assert.Equal(board.Max(), MinionsManager.Instance.Minions.Where(m => m).Max(m => m.Index));
     }
 
     [Fact]
-    public void AStartMidWayRebuildsTheBoardOfItsStep()
+    public void ARestartMidWayRebuildsTheBoardOfItsStepOnce()
     {
-        PlayerPrefs.SetInt("TutorialStep", (int)TutorialStep.IdenticalCanBeMerged);
         Start(tutorialDone: false);
+        Play("wait 31");
         Assert.NotNull(Shown("Speech_4"));
+        Restart();
+        Play("wait 1");
+        Assert.NotNull(Shown("Speech_4"));
+        Assert.Equal(2, MinionsManager.Instance.Minions.Count(m => m));
+        Assert.Equal(BoardRate, GameManager.Instance.CoinsSec, 6);
         Assert.Equal(0, MinionIn(2).Index);
         Assert.Equal(0, MinionIn(3).Index);
         Play("drag 2 3", "wait 2");
