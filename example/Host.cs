@@ -16,6 +16,10 @@ public static class Host
 
     public static void Load()
     {
+        // The device's screen: $GAME_SCREEN_WIDTH x $GAME_SCREEN_HEIGHT pixels at $GAME_SCREEN_DPI, a phone unless given.
+        Screen.width = (int)Setting("GAME_SCREEN_WIDTH", 1080);
+        Screen.height = (int)Setting("GAME_SCREEN_HEIGHT", 1920);
+        Screen.dpi = Setting("GAME_SCREEN_DPI", 440);
         _scene = GameScene.Load();
         // The first frames pass before the player can act: saved minions are back on the board.
         PlayerLoop.Run(0.1f);
@@ -62,6 +66,12 @@ public static class Host
         }
         PlayerLoop.RunFrame();
         return true;
+    }
+
+    static float Setting(string name, float value)
+    {
+        string text = Environment.GetEnvironmentVariable(name);
+        return string.IsNullOrEmpty(text) ? value : float.Parse(text, CultureInfo.InvariantCulture);
     }
 
     static float Seconds(string text)
@@ -149,9 +159,10 @@ public static class Host
         }
     }
 
-    /// <summary>Prints what the screen shows: the board, cell by cell, then every other shown part with its texts and buttons.</summary>
+    /// <summary>Prints what the screen shows: the layout, the board cell by cell, then every other shown part with its texts and buttons.</summary>
     public static void Show()
     {
+        Console.WriteLine("layout: " + MapSettings.Instance.DeviceType + ", cells " + Map.Instance.grid.cellSize.x + "x" + Map.Instance.grid.cellSize.y);
         foreach (Cell cell in Map.Instance.Cells)
         {
             Minion minion = cell.GetComponentInChildren<Minion>();

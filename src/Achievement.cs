@@ -31,8 +31,8 @@ public class Achievement
     private bool _rewardAvailable;
 
     /// <summary>
-    /// Each call adds one point; reaching Points[_currLevel] levels up, so Points must have an
-    /// entry for every level up to 2.
+    /// Each call adds one point; reaching Points[_currLevel] levels up, until the level passes the
+    /// last tier and later points only count.
     /// </summary>
     public void Increase()
     {
@@ -47,7 +47,7 @@ public class Achievement
 
         // Comparison is against the threshold of the level before LevelUp raises it; the counter
         // is not reset, so later levels need totals above earlier ones.
-        if(_currPoints >= Points[_currLevel])
+        if(_currLevel < Points.Length && _currPoints >= Points[_currLevel])
         {
             LevelUp();
         }
@@ -57,9 +57,12 @@ public class Achievement
 
     public void UpdateUI()
     {
-        NameText.text = LevelNames[_currLevel];
+        // Past the last tier the slot keeps showing that tier.
+        int level = Math.Min(_currLevel, Points.Length - 1);
+
+        NameText.text = LevelNames[level];
         // Description shows the target of the current level, e.g. start "Merge" + " 10 " + end.
-        DescriptionText.text = DescriptionStart + " " + Points[_currLevel].ToString() + " " + DescriptionEnd;
+        DescriptionText.text = DescriptionStart + " " + Points[level].ToString() + " " + DescriptionEnd;
 
         // Stars are switched on for completed levels only; none are switched off here, so lowering
         // the level through SetCurrLevel leaves old stars lit.
@@ -68,7 +71,7 @@ public class Achievement
             GoldStars[i].SetActive(true);
         }
 
-        switch (_currLevel)
+        switch (level)
         {
             case 0:
                 CupImage.sprite = Achievements.Instance.BronzeCupSpr;
@@ -81,33 +84,29 @@ public class Achievement
                 break;
         }
 
-        //quick not fix, if last level reward = first's level reward
+        // The reward of the tier just reached while it is available, else the next tier's.
         RewardText.text = _rewardAvailable ? Utilities.NiceFormatCPS(Rewards[_currLevel - 1], 2) : 
-            Utilities.NiceFormatCPS(Rewards[_currLevel], 2);
+            Utilities.NiceFormatCPS(Rewards[level], 2);
 
         ButtonImage.sprite = _rewardAvailable ? Achievements.Instance.GreenButtonSpr :
             Achievements.Instance.GrayButtonSpr;
 
-        ProgressText.text = _currPoints.ToString() + "/" + Points[_currLevel];
+        ProgressText.text = _currPoints.ToString() + "/" + Points[level];
 
-        // Fill can exceed 1 once points pass the final threshold, since level is capped at 2.
-        ProgressSliderImage.fillAmount = (float)_currPoints / (float)Points[_currLevel];
+        // Fill can exceed 1 once points pass the final threshold.
+        ProgressSliderImage.fillAmount = (float)_currPoints / (float)Points[level];
     }
 
     private void LevelUp()
     {
         _currLevel++;
 
-        //quick fix for achivements, who doesnt have three levels
-        if (_currLevel > 2)
-            _currLevel = 2;
-
         _rewardAvailable = true;
         UpdateUI();
 
         Achievements.Instance.ExclamationGO.SetActive(true);
-        // Popup shows the name of the new level, not the finished one.
-        Achievements.Instance.DisplayPopUp(LevelNames[_currLevel]);
+        // Popup shows the name of the new level, not the finished one; past the last, the last.
+        Achievements.Instance.DisplayPopUp(LevelNames[Math.Min(_currLevel, LevelNames.Length - 1)]);
 
         SoundManager.Instance.PlaySound(Sounds.AchievementUnlocked);
     }

@@ -181,6 +181,8 @@ public class MinionsManager : SingletonBehaviour<MinionsManager>
 		{
 			Shop.Instance.UnlockItem(LastUnlockedMinion-5);
 		}
+		// A close still pending from the last panel would hide this one.
+		CancelInvoke("DeactivateNewMinionPanelWithDelay");
 		NewMinionDiscGO.SetActive(true);
 		TitleAnim.SetTrigger("Start");
 		MinionAnim.GetComponent<Image>().sprite = Sprites[LastUnlockedMinion];

@@ -7,18 +7,19 @@ public class LayoutAndEffectsTests : GameTest
     public void APhoneGetsThePhoneLayoutAndABigScreenTheTabletOne()
     {
         Start();
-        Assert.Equal(300f, Map.Instance.grid.cellSize.x);
-        Screen.dpi = 160f;
+        Play("show");
+        Assert.Contains("layout: Phone, cells 300x300", Printed());
+        System.Environment.SetEnvironmentVariable("GAME_SCREEN_DPI", "160");
         try
         {
             Restart();
-            Assert.Equal(DeviceType.Tablet, MapSettings.Instance.DeviceType);
-            Assert.Equal(450f, Map.Instance.grid.cellSize.x);
+            Play("show");
+            Assert.Contains("layout: Tablet, cells 450x450", Printed());
             Assert.Equal(30, Map.Instance.grid.padding.left);
         }
         finally
         {
-            Screen.dpi = 440f;
+            System.Environment.SetEnvironmentVariable("GAME_SCREEN_DPI", null);
         }
     }
 

@@ -7,7 +7,7 @@ public class ProgressTests : GameTest
     [Fact]
     public void ANewKindShowsItsPanelWhichATapClosesAfterTheReveal()
     {
-        Saved(3, 0, 3, 3);
+        Saved(3, 0, 3, 3, 4);
         Start();
         Play("drag 1 2");
         Assert.NotNull(Shown("NewMinionPanel"));
@@ -15,11 +15,17 @@ public class ProgressTests : GameTest
         Assert.Same(MinionsManager.Instance.Sprites[4], MinionsManager.Instance.MinionAnim.GetComponent<UnityEngine.UI.Image>().sprite);
         Play("tap NewMinionPanel", "wait 1");
         Assert.NotNull(Shown("NewMinionPanel"));
-        Play("wait 0.5", "tap NewMinionPanel", "wait 1");
-        Assert.Null(Shown("NewMinionPanel"));
+        Play("wait 0.5", "tap NewMinionPanel");
         Assert.Equal(4, MinionsManager.Instance.LastUnlockedMinion);
         Assert.NotNull(Shown("InAppButton"));
         Assert.NotNull(Shown("LimitedOfferButton"));
+
+        // A kind found while the last panel closes opens it again, and it stays until tapped.
+        Play("drag 3 2", "wait 2");
+        Assert.NotNull(Shown("NewMinionPanel"));
+        Play("tap NewMinionPanel", "wait 1");
+        Assert.Null(Shown("NewMinionPanel"));
+        Assert.Equal(5, MinionsManager.Instance.LastUnlockedMinion);
     }
 
     [Fact]
@@ -71,5 +77,27 @@ public class ProgressTests : GameTest
         double coins = GameManager.Instance.TotalCoins;
         Play("tap NoviceMerger/GetRewardButton", "tap NoviceMerger/GetRewardButton");
         Assert.Equal(coins + 500, GameManager.Instance.TotalCoins);
+    }
+
+    [Fact]
+    public void TheLastAchievementTierIsReachedOnceAndPaysTheRewardItShows()
+    {
+        Saved(0, 0);
+        PlayerPrefs.SetInt("AchievementsCurrLevelLst3", 2);
+        PlayerPrefs.SetInt("AchievementsCurrPointsLst3", 19);
+        Start();
+        Play("key L", "wait 2.5", "tap AchievementsButton");
+        Assert.Equal("Novice Merger III", Achievements.Instance.PopUpText.text);
+        Assert.NotNull(Shown("NoviceMerger/Star_3"));
+        Assert.Equal("200K", Text("NoviceMerger/Reward"));
+        double coins = Coins;
+        Play("tap NoviceMerger/GetRewardButton");
+        Assert.Equal(coins + 200000, Coins);
+
+        Printed();
+        Play("key L", "wait 2.5", "tap NoviceMerger/GetRewardButton");
+        Assert.DoesNotContain("sound: AchievementUnlocked", Printed());
+        Assert.Equal("21/20", Text("NoviceMerger/Progress"));
+        Assert.Equal(coins + 200000, Coins);
     }
 }

@@ -52,10 +52,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        // A phone: 1080x1920 at 440 dpi is about 5 inches across.
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
-        public static float dpi { get; set; } = 440f;
+        public static int width { get; set; }
+        public static int height { get; set; }
+        public static float dpi { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
