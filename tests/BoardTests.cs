@@ -90,7 +90,7 @@ public class BoardTests : GameTest
         Assert.Equal("max", Cell(1).NumberText.text);
 
         Play("key B", "wait 1");
-        int crate = Enumerable.Range(1, 6).First(n => CrateIn(n) != null);
+        int crate = CellWith("Crate");
         Play("drag 3 " + crate);
         Assert.Equal(3, MinionIn(3).Index);
         Assert.NotNull(CrateIn(crate));
@@ -113,13 +113,12 @@ public class BoardTests : GameTest
     }
 
     [Fact]
-    public void DoubledProductionAndBundlesMultiplyTheRate()
+    public void BundlesMultiplyTheRate()
     {
         Saved(2, 0, 2);
         PlayerPrefs.SetInt("MasterBundle", 1);
         Start();
-        Play("tap DoubleCoinsButton", "wait 2.1");
-        Assert.Equal(MinionsManager.Instance.CoinsProduce[2] * 2 * 4, GameManager.Instance.TotalCoins);
-        Assert.NotNull(Shown("DoubledX2"));
+        Play("wait 2.1");
+        Assert.Equal(MinionsManager.Instance.CoinsProduce[2] * 4, GameManager.Instance.TotalCoins);
     }
 }

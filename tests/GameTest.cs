@@ -104,7 +104,7 @@ public abstract class GameTest : IDisposable
     protected int DropAndOpen()
     {
         Play("key B", "wait 1");
-        int cell = Enumerable.Range(1, Map.Instance.Cells.Count).First(n => CrateIn(n) != null);
+        int cell = CellWith("Crate");
         Play("tap Cell_" + cell, "wait 1");
         return cell;
     }

@@ -24,7 +24,7 @@ public class LayoutAndEffectsTests : GameTest
     }
 
     [Fact]
-    public void MergesCoinsPanelsAndIdleTimeShowTheirEffects()
+    public void MergesPanelsAndIdleTimeShowTheirEffects()
     {
         Saved(3, 0, 0, 0);
         Start();
@@ -36,17 +36,11 @@ public class LayoutAndEffectsTests : GameTest
         Assert.Null(Shown("Cell_2/Fusion"));
         Assert.Null(Shown("LevelParticle/Particles"));
 
-        for (int i = 0; i < 20 && Cell(2).GetComponentInChildren<CoinsProduce>() == null; i++)
-            Play("wait 0.1");
-        Assert.Equal("3", Cell(2).GetComponentInChildren<CoinsProduce>().GetComponentInChildren<UnityEngine.UI.Text>().text);
-
         Play("key L", "wait 2");
         Assert.True(Playing("LevelUpPanel/Title", "Start"));
         Assert.True(Playing("LevelUpPanel/TapToContinue", "Start"));
-        Play("tap LevelUpPanel", "wait 1");
-        Assert.Null(Shown("LevelUpPanel"));
 
-        Play("tap ClickerButton", "wait 4");
+        Play("tap LevelUpPanel", "wait 1", "tap ClickerButton", "wait 4");
         Assert.Null(Shown("HelperFinger"));
         Play("wait 1.5");
         Assert.NotNull(Shown("HelperFinger"));

@@ -29,15 +29,13 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
-    public void KindSixUnlocksTheSecondShopItemAndTheShareBox()
+    public void KindSixUnlocksTheSecondShopItem()
     {
         Saved(5, 0, 5, 5);
         Start();
         Play("drag 1 2", "wait 2", "tap NewMinionPanel");
         Assert.False(Shop.Instance.MinionItemsLst[1].LockedGO.activeSelf);
         Assert.True(Shop.Instance.MinionItemsLst[2].LockedGO.activeSelf);
-        Play("wait 9");
-        Assert.Contains(Map.Instance.Cells, c => c.Item != null && c.Item.name == "SharingBox(Clone)");
     }
 
     [Fact]

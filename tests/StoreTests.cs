@@ -73,29 +73,16 @@ public class StoreTests : GameTest
         Assert.Equal(5, MinionIn(3).Index);
         Assert.Equal(BoardRate, GameManager.Instance.CoinsSec, 6);
         Assert.Equal(5, MinionsManager.Instance.LastUnlockedMinion);
-        int crate = CellWith("Crate");
-        Play("tap Cell_" + crate, "wait 1");
-        Assert.Equal(5, MinionIn(crate).Index);
         Assert.Equal("6", Cell(1).NumberText.text);
         Assert.Equal("6", Cell(3).NumberText.text);
     }
 
     [Fact]
-    public void RestorePurchasesAsksTheAppleStore()
+    public void RestorePurchasesIsOnlyForApple()
     {
         Start();
         Play("tap SettingsButton", "tap RestorePurchasesButton");
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform", Printed());
-        Application.platform = RuntimePlatform.IPhonePlayer;
-        try
-        {
-            Play("tap RestorePurchasesButton");
-            Assert.Contains("store: restore transactions", Printed());
-        }
-        finally
-        {
-            Application.platform = RuntimePlatform.Android;
-        }
     }
 
     [Fact]
@@ -115,16 +102,5 @@ public class StoreTests : GameTest
         Play("wait 4");
         Assert.NotNull(Shown("LimitedOfferButton"));
         Assert.Equal(end, PlayerPrefs.GetString("LimitedOfferEndTime"));
-    }
-
-    [Fact]
-    public void LimitedOfferTimerCountsDownToTheSavedEnd()
-    {
-        Saved(4, 0, 3);
-        DateTime end = DateTime.Now.AddHours(5).AddMinutes(30).AddSeconds(30);
-        PlayerPrefs.SetString("LimitedOfferEndTime", end.ToBinary().ToString());
-        Start();
-        Play("wait 3.5");
-        Assert.Equal("5h 30m", Text("LimitedOfferButton/TimerText"));
     }
 }

@@ -4,7 +4,6 @@ using System;
 public static class Pollfish
 {
     private static bool _present;
-    private static bool _shown;
 
     public static void PollfishInitFunction(int position, int padding, string apiKey, bool debugMode, bool customMode)
     {
@@ -22,7 +21,6 @@ public static class Pollfish
             return;
 
         // The player answers at once; the survey is used up until the next initialisation.
-        _shown = true;
         _present = false;
         Console.WriteLine("survey: completed");
         PollfishEventListener.surveyCompleted();
@@ -30,16 +28,10 @@ public static class Pollfish
 
     public static void HidePollfish()
     {
-        _shown = false;
     }
 
-    /// <summary>
-    /// The back key: closes a shown survey first; true when none was shown, so the app may quit.
-    /// </summary>
-    public static bool ShouldQuit()
+    /// <summary>The back key; a survey is answered as soon as it is shown, so none is left to close.</summary>
+    public static void ShouldQuit()
     {
-        bool quit = !_shown;
-        _shown = false;
-        return quit;
     }
 }

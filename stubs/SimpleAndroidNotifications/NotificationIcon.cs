@@ -4,7 +4,6 @@ namespace Assets.SimpleAndroidNotifications
     public enum NotificationIcon
     {
         Bell,
-        Heart,
-        Star
+        Heart
     }
 }

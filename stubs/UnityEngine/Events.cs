@@ -70,7 +70,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
     }
 
     public interface IEventSystemHandler

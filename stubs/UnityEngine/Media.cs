@@ -7,8 +7,8 @@ namespace UnityEngine
 {
     public class Texture2D : Object
     {
-        public int width { get; private set; }
-        public int height { get; private set; }
+        public int width { get; }
+        public int height { get; }
 
         public Texture2D(int width, int height)
         {
@@ -16,13 +16,9 @@ namespace UnityEngine
             this.height = height;
         }
 
-        /// <summary>Takes the size from a PNG's header; false for anything else.</summary>
+        /// <summary>Nothing is drawn, so the image is not decoded.</summary>
         public bool LoadImage(byte[] data)
         {
-            if (data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
-                return false;
-            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             return true;
         }
     }
@@ -102,11 +98,10 @@ namespace UnityEngine
     public class Animation : MonoBehaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
 
         void OnEnable()
         {
-            if (playAutomatically && clip != null)
+            if (clip != null)
             {
                 foreach (AnimationEvent e in clip._events)
                     StartCoroutine(Fire(e));
@@ -122,11 +117,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
     }
 

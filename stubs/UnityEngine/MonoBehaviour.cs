@@ -29,11 +29,6 @@ namespace UnityEngine
             _invokes.Add(new PendingInvoke { Method = methodName, Due = Time.time + time, Rate = repeatRate });
         }
 
-        public void CancelInvoke()
-        {
-            _invokes.Clear();
-        }
-
         public void CancelInvoke(string methodName)
         {
             _invokes.RemoveAll(i => i.Method == methodName);
@@ -106,7 +101,6 @@ namespace UnityEngine
         readonly IEnumerator _routine;
         int _resumeFrame;
         float _resumeTime;
-        Coroutine _inner;
         internal bool Done;
 
         internal Coroutine(IEnumerator routine)
@@ -116,7 +110,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            return PlayerLoop.FrameCount >= _resumeFrame && Time.time >= _resumeTime && (_inner == null || _inner.Done);
+            return PlayerLoop.FrameCount >= _resumeFrame && Time.time >= _resumeTime;
         }
 
         // Runs the routine to its next yield; every yield waits at least until the next frame.
@@ -138,7 +132,6 @@ namespace UnityEngine
             }
             _resumeFrame = PlayerLoop.FrameCount + 1;
             _resumeTime = _routine.Current is WaitForSeconds w ? Time.time + w.Seconds : 0f;
-            _inner = _routine.Current as Coroutine;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine.Purchasing
 
         public void AddProduct(string id, ProductType type)
         {
-            Products.Add(new Product(id, type));
+            Products.Add(new Product(id));
         }
     }
 }

@@ -9,9 +9,9 @@ namespace UnityEngine.Purchasing
 
         public bool availableToPurchase { get; private set; }
 
-        public Product(string id, ProductType type = ProductType.Consumable)
+        public Product(string id)
         {
-            definition = new ProductDefinition(id, type);
+            definition = new ProductDefinition(id);
             metadata = new ProductMetadata();
             availableToPurchase = true;
         }

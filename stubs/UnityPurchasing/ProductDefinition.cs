@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): a product's ids and kind.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): a product's ids.
 namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
@@ -8,12 +8,9 @@ namespace UnityEngine.Purchasing
         // One store only: its id is the product's id.
         public string storeSpecificId { get { return id; } }
 
-        public ProductType type { get; private set; }
-
-        public ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
     }
 }
