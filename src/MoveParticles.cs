@@ -20,9 +20,8 @@ public class MoveParticles : MonoBehaviour {
     void Update ()
     {
 		if (_isMoving && _target != null) {
-            // Lerps from the target back toward the current position; at speed*deltaTime of 1 it
-            // snaps onto the target.
-            transform.position = Vector3.Lerp(_target.position, transform.position, _speed* Time.deltaTime);
+            // Moves speed*deltaTime of the way to the target each frame; at 1 it snaps onto it.
+            transform.position = Vector3.Lerp(transform.position, _target.position, _speed* Time.deltaTime);
         }
 	}
 }

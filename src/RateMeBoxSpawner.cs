@@ -46,6 +46,7 @@ public class RateMeBoxSpawner : MonoBehaviour
 
             // unity_box prefab becomes a child of rndCell
             newRateBox.transform.SetParent(rndFreeCell);
+            newRateBox.transform.localScale = Vector3.one;
             rndFreeCell.GetComponent<Cell>().IsEmpty = false;
 
             // setting up position in local coordinates

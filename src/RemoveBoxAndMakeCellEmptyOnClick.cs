@@ -5,6 +5,7 @@ public class RemoveBoxAndMakeCellEmptyOnClick : MonoBehaviour
 {
     private void OnEnable()
     {
+        GetComponent<Button>().onClick.RemoveListener(OnClick);
         GetComponent<Button>().onClick.AddListener(OnClick);
     }
 

@@ -151,9 +151,11 @@ public class Save : SingletonBehaviour<Save> {
             BinaryFormatter bf = new BinaryFormatter();
             // The binder limits what can be deserialized to SaveData and its int and bool lists.
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/savedata.dat", FileMode.Open);
-            SaveData data = (SaveData)bf.Deserialize(file);
-            file.Close();
+            SaveData data;
+            using (FileStream file = File.Open(Application.persistentDataPath + "/savedata.dat", FileMode.Open))
+            {
+                data = (SaveData)bf.Deserialize(file);
+            }
 
             GameManager.Instance.TotalCoins = data.TotalCoins;
             LevelSystem.Instance.CurrentLevel = data.CurrentLevel;
@@ -272,6 +274,8 @@ public class Save : SingletonBehaviour<Save> {
             // Written last; once this flag is 1, later starts load from PlayerPrefs and no longer
             // from the file.
             PlayerPrefs.SetInt("PlayerPrefsSaveExist", 1);
+            // Written to disk now, as a paused app may be killed without a quit.
+            PlayerPrefs.Save();
         }
     }
 

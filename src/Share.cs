@@ -10,6 +10,8 @@ public class Share : MonoBehaviour
 
     private double shareReward;
 
+    private Texture2D _screenshotTexture;
+
     public void OpenSharePanelWithDelay()
     {
         Invoke("OpenSharePanel", 1f);
@@ -41,7 +43,10 @@ public class Share : MonoBehaviour
         if (System.IO.File.Exists(path))
         {
             byte[] bytes = System.IO.File.ReadAllBytes(path);
+            // The last screenshot's texture is released before the new one replaces it.
+            Destroy(_screenshotTexture);
             Texture2D texture = new Texture2D(1, 1);
+            _screenshotTexture = texture;
             texture.LoadImage(bytes);
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             return sprite;

@@ -35,16 +35,13 @@ public class UIManager : SingletonBehaviour<UIManager>
     {
         double coins = coinsSec;
 
-        // The 2x boost and the limited offer's 3x stack; with both, 10 coins/sec becomes 60 before
-        // the final doubling.
+        // The 2x boost and the limited offer's 3x stack; with both, 10 coins/sec becomes 60.
         coins = DoubleCoinsProduction.Instance.IsActivated() ? coins * 2 : coins;
         coins = Purchaser.Instance.LimitedOfferBought ? coins * 3 : coins;
 
         CoinsSecText.color = DoubleCoinsProduction.Instance.IsActivated() ? DoubledColor : Color.white;
 
-        // The shown rate is doubled again on top of the multipliers, so 10 raw with no boosts
-        // displays as 20.
-        CoinsSecText.text = Utilities.NiceFormatCPS(coins * 2, 2);
+        CoinsSecText.text = Utilities.NiceFormatCPS(coins, 2);
 
         DoubledX2GO.SetActive(DoubleCoinsProduction.Instance.IsActivated());
         DoubledX2BoostActiveGO.SetActive(DoubleCoinsProduction.Instance.IsActivated());

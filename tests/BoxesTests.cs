@@ -9,14 +9,14 @@ public class BoxesTests : GameTest
         Start();
         Play("wait 1", "tap DoubleCoinsButton");
         Assert.Contains("sound: DoubleProductionWatched", Printed());
-        Assert.Equal("54", Text("CoinsSecText"));
+        Assert.Equal("27", Text("CoinsSecText"));
         Assert.NotNull(Shown("DoubledX2"));
         double coins = Coins;
         Play("wait 2");
         Assert.Equal(coins + 54, Coins);
 
         Play("wait 300");
-        Assert.Equal("27", Text("CoinsSecText"));
+        Assert.Equal("13.5", Text("CoinsSecText"));
         Assert.Null(Shown("DoubledX2"));
         coins = Coins;
         Play("wait 2");

@@ -18,6 +18,8 @@ public class SaveTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("PlayerPrefsSaveExist"));
 
         Play("resume", "wait 20", "pause");
+        // A paused app may be killed without a quit, so the save is on disk already.
+        Assert.Contains("\"PlayerPrefsSaveExist\":1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json")));
         double coins = GameManager.Instance.TotalCoins;
         int progress = LevelSystem.Instance.CurrentProgress;
         int[] board = Map.Instance.Cells.Select(c => c.GetComponentInChildren<Minion>() != null ? c.GetComponentInChildren<Minion>().Index
@@ -28,7 +30,7 @@ public class SaveTests : GameTest
         // The unopened shop crate comes back as a minion that pays and is counted.
         double coinsSec = board.Where(k => k >= 0).Sum(k => MinionsManager.Instance.CoinsProduce[k]);
         Assert.Equal(coinsSec, GameManager.Instance.CoinsSec, 6);
-        Assert.Equal(Utilities.NiceFormatCPS(coinsSec, 2), UIManager.Instance.CoinsSecText.text);
+        Assert.Equal(Utilities.NiceFormatCPS(coinsSec / 2, 2), UIManager.Instance.CoinsSecText.text);
         Assert.Equal(1, LevelSystem.Instance.CurrentLevel);
         Assert.Equal(progress, LevelSystem.Instance.CurrentProgress);
         Assert.Equal(7, Map.Instance.Cells.Count);
@@ -56,7 +58,7 @@ public class SaveTests : GameTest
         Start();
         Play("wait 1.1");
         Assert.Equal("1.23K", UIManager.Instance.TotalCoinsText.text);
-        Assert.Equal("324", UIManager.Instance.CoinsSecText.text);
+        Assert.Equal("162", UIManager.Instance.CoinsSecText.text);
         Assert.Equal(2, LevelSystem.Instance.CurrentLevel);
         Assert.Equal(8, Map.Instance.Cells.Count);
         Assert.Equal(4, MinionIn(1).Index);

@@ -27,6 +27,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { _calls.Add(call); }
 
+        public void RemoveListener(UnityAction call) { _calls.Remove(call); }
+
         public void Invoke()
         {
             foreach (UnityAction call in _calls.ToList())

@@ -126,12 +126,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The application goes to the background (true) or comes back (false); prefs are written on the way out.</summary>
+        /// <summary>The application goes to the background (true) or comes back (false); prefs are not written.</summary>
         public static void Pause(bool paused)
         {
             SendToAll("OnApplicationPause", paused);
-            if (paused)
-                PlayerPrefs.Save();
         }
 
         /// <summary>The application quits: OnApplicationQuit, prefs written, every object unloaded.</summary>
