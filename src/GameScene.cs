@@ -68,7 +68,7 @@ public static class GameScene
         var notifications = Add<NotificationsManager>("NotificationsManager", managers);
         var pushTest = notifications.gameObject.AddComponent<PushTestNotification>();
         Add<AnalyticsManager>("AnalyticsManager", managers);
-        var pollfish = Add<PullfishManager>("PullfishManager", managers);
+        var pollfish = Add<PollfishManager>("PollfishManager", managers);
         var feedback = Add<Feedback>("Feedback", managers);
         var stickySpawner = Add<BoxSpawner>("StickyBoxSpawner", managers);
         var backend = Add<Backend>("Backend", managers);
@@ -379,7 +379,7 @@ public static class GameScene
         gift.GiftPanel = Panel("GiftPanel", canvas, panels);
         gift.AmountText = Label("GiftAmount", gift.GiftPanel.transform);
         Btn("TakeGiftButton", gift.GiftPanel.transform, gift.OnClick_TakeGift);
-        pollfish.Button = Btn("SurveyButton", canvas, pollfish.OnClick_ShowPullfish, false).gameObject;
+        pollfish.Button = Btn("SurveyButton", canvas, pollfish.OnClick_ShowPollfish, false).gameObject;
         pollfish.PollfishSuccessPanel = Panel("PollfishSuccessPanel", canvas, panels);
         Label("PollfishSuccessText", pollfish.PollfishSuccessPanel.transform, "Thank you! Enjoy the golden finger for free.");
         Toggle("PollfishSuccessCloseButton", pollfish.PollfishSuccessPanel.transform, pollfish.PollfishSuccessPanel, false);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GoldenFinger : SingletonBehaviour<GoldenFinger>
 {
-    // Set by PullfishManager when the survey pays this reward.
+    // Set by PollfishManager when the survey pays this reward.
     public bool ActivateFromPollfish;
     public float Duration = 60f;
 
@@ -20,7 +20,7 @@ public class GoldenFinger : SingletonBehaviour<GoldenFinger>
     public void OnClick_TryForFree()
     {
         Clicker.Instance.GoldenFingerActivated = true;
-        // Lets PullfishManager offer the survey from now on.
+        // Lets PollfishManager offer the survey from now on.
         PlayerPrefs.SetInt("StickyFingerDiscovered", 1);
         _isForFreeActivated = true;
 
@@ -43,7 +43,7 @@ public class GoldenFinger : SingletonBehaviour<GoldenFinger>
         if (ActivateFromPollfish)
         {
             ActivateFromPollfish = false;
-            PullfishManager.Instance.DisplayButtonWithDelay();
+            PollfishManager.Instance.DisplayButtonWithDelay();
         }
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PullfishManager : SingletonBehaviour<PullfishManager>
+public class PollfishManager : SingletonBehaviour<PollfishManager>
 {
     public GameObject Button;
     public GameObject PollfishSuccessPanel;
@@ -158,7 +158,7 @@ public class PullfishManager : SingletonBehaviour<PullfishManager>
         _userGotReward = false;
     }
 
-    public void OnClick_ShowPullfish()
+    public void OnClick_ShowPollfish()
     {
         AdsManager.Instance.HideBanner();
 
