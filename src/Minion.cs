@@ -153,24 +153,24 @@ public class Minion : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 		// Double production doubles the base rate. Bundles then multiply once more by the highest
 		// one owned: master ×4, gamer ×3, multiplicator or starter ×2. For example, base 5 with
 		// doubling and the master bundle gives 5 × 2 × 4 = 40.
-		double study = SingletonBehaviour<DoubleCoinsProduction>.Instance.IsActivated() ? MinionsManager.Instance.CoinsProduce[Index] * 2d : MinionsManager.Instance.CoinsProduce[Index];
+		double coins = SingletonBehaviour<DoubleCoinsProduction>.Instance.IsActivated() ? MinionsManager.Instance.CoinsProduce[Index] * 2d : MinionsManager.Instance.CoinsProduce[Index];
 		bool coinMultiplicatorBought = Purchaser.Instance.CoinMultiplicatorBought || Purchaser.Instance.StarterBundleBought;
 		bool gamerBundle = Purchaser.Instance.GamerBundleBought;
 		bool masterBundle = Purchaser.Instance.MasterBundleBought;
 		if (masterBundle)
 		{
-			study *= 4;
+			coins *= 4;
 		}
 		else if (gamerBundle)
 		{
-			study *= 3;
+			coins *= 3;
 		}
 		else if (coinMultiplicatorBought)
 		{
-			study *= 2;
+			coins *= 2;
 		}
-		go.GetComponent<CoinsProduce>().DisplayProduceCoins(Utilities.NiceFormatCPS(study, 2));
-		GameManager.Instance.AddCoins(study);
+		go.GetComponent<CoinsProduce>().DisplayProduceCoins(Utilities.NiceFormatCPS(coins, 2));
+		GameManager.Instance.AddCoins(coins);
 		// The popup is reparented to the cell so it does not move with the minion's bounce.
 		go.transform.SetParent(_cell.transform);
 
