@@ -33,7 +33,7 @@ public class MapSettings : SingletonBehaviour<MapSettings>
 		// Diagonal over 6.5 inches counts as a tablet. If Screen.dpi is zero, the division yields
 		// infinity, which also picks Tablet.
 		DeviceType = DeviceDiagonalSizeInInches() > 6.5f ? DeviceType.Tablet : DeviceType.Phone;
-		_currSettings = (int)DeviceType == 0 ? Phone: Tablet;
+		_currSettings = DeviceType == DeviceType.Phone ? Phone : Tablet;
 	}
 	
 	/// <summary>
