@@ -94,7 +94,7 @@ public class Achievement
         ProgressText.text = _currPoints.ToString() + "/" + Points[level];
 
         // Fill can exceed 1 once points pass the final threshold.
-        ProgressSliderImage.fillAmount = (float)_currPoints / (float)Points[level];
+        ProgressSliderImage.fillAmount = (float)_currPoints / Points[level];
     }
 
     private void LevelUp()

@@ -11,8 +11,7 @@ public class AnalyticsManager : SingletonBehaviour<AnalyticsManager>
     {
         // Concatenation yields a distinct event name per number, e.g. an enum value Level with 3
         // becomes "Level3".
-        string name = e.ToString() + number;
-        Analytics.CustomEvent(name);
+        Analytics.CustomEvent(e.ToString() + number);
     }
     public void OnClick_SendEvent(string eventName)
     {

@@ -51,7 +51,7 @@ public class LevelSystem : SingletonBehaviour<LevelSystem>
     public void UpdateLevelUI()
     {
         ProgressText.text = CurrentProgress.ToString() + "/" + LevelsPoints[CurrentLevel];
-        SliderImg.fillAmount = (float)CurrentProgress / (float)LevelsPoints[CurrentLevel];
+        SliderImg.fillAmount = (float)CurrentProgress / LevelsPoints[CurrentLevel];
         LevelText.text = (CurrentLevel + 1).ToString();
     }
 

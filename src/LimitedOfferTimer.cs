@@ -80,8 +80,6 @@ public class LimitedOfferTimer : SingletonBehaviour<LimitedOfferTimer>
 
     public void OnClick_OpenLimitedOffer()
     {
-        double coinsSecGain = GameManager.Instance.CoinsSec * 3700;
-
         SoundManager.Instance.PlaySound(Sounds.OpenStarterPack);
 
         AdsManager.Instance.HideBanner();        
